@@ -63,11 +63,7 @@ namespace SytaNor.Models
     {
         public override string Title_NoAppFound => "Keine App gefunden";
         public override string Title_Redirect => "Weiterleitung";
-        /// <summary>
-        /// This override repeats the English text, so German users see English for a missing
-        /// browser.
-        /// </summary>
-        public override string Message_NotFoundBrowserApp => "We wasn't able to find an app for browsing links.";
+        public override string Message_NotFoundBrowserApp => "Wir bitten um Entschuldigung. Eine Browser App konnte nicht gefunden werden.";
         public override string Message_NotFoundMapsApp => "Wir bitten um Entschuldigung. Eine Maps App konnte nicht gefunden werden.";
         public override string Message_NotFoundEmailApp => "Wir bitten um Entschuldigung. Eine Email App konnte nicht gefunden werden.";
         public override string Message_NotFoundSmsApp => "Wir bitten um Entschuldigung. Die SMS App konnte nicht gefunden werden.";

@@ -36,6 +36,7 @@ namespace SytaNor.Views
 			InitializeComponent();
 
 			InitializeContentElements(content);
+			Element_Content_Disable(content);
 
 			// Page 1 of several disables Previous, the last of several disables Next, and a single
 			// page disables both; middle pages keep both buttons.

@@ -23,10 +23,9 @@ namespace SytaNor.Views {
         }
         
         private void PinchGestureRecognizer_PinchUpdated(object sender, global::Xamarin.Forms.PinchGestureUpdatedEventArgs e) {
-            // Only the Started event of a pinch is acted on, so one pinch changes the size by
-            // exactly one point however far the fingers move. Scale is typically 1 at Started,
-            // which the >= 1 test counts as a zoom in.
-            if ((e.Status == global::Xamarin.Forms.GestureStatus.Started)) {
+            // Only Running updates count. Started, Completed and Canceled leave the sizes as they
+            // are.
+            if ((e.Status == global::Xamarin.Forms.GestureStatus.Running)) {
                 if ((e.Scale >= 1)) {
                     // The shared counter caps growth at 30: starting from 16, at most 14 steps up
                     // are taken before further pinches do nothing.

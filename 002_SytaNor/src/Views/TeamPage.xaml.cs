@@ -36,6 +36,28 @@ namespace SytaNor.Views
         
         void PinchGestureRecognizer_PinchUpdated(object sender, PinchGestureUpdatedEventArgs e)
         {
+            if (e.Status == GestureStatus.Running)
+            {
+                if (e.Scale >= 1)
+                {
+                    if (NavContentElements.ContentTextFontSize < 30)
+                    {
+                        NavContentElements.ContentTextFontSize += 1;
+                        labelTitle.FontSize += 1;
+                        labelIdeaConcept.FontSize += 1;
+                        labelInstructor.FontSize += 1;
+                        labelDeveloper.FontSize += 1;
+                    }
+                }
+                else if (NavContentElements.ContentTextFontSize > 14)
+                {
+                    NavContentElements.ContentTextFontSize -= 1;
+                    labelTitle.FontSize -= 1;
+                    labelIdeaConcept.FontSize -= 1;
+                    labelInstructor.FontSize -= 1;
+                    labelDeveloper.FontSize -= 1;
+                }
+            }
         }
     }
 }
