@@ -258,9 +258,14 @@ namespace SytaNor.Views
 
         private void PinchGestureRecognizer_PinchUpdated(object sender, PinchGestureUpdatedEventArgs e)
         {
-            // Each PinchUpdated event moves every size by one step, so a long pinch grows the text
-            // by many points. The shared content size stays between 14 and 30. For example, from
-            // 16, fourteen spreading updates reach 30, and further ones are ignored.
+            // Only Running updates count: Started and Completed carry a scale of 1, which would
+            // count as a zoom in. Each Running update moves every size by one step. The shared
+            // content size stays between 14 and 30. For example, from 16, fourteen spreading
+            // updates reach 30, and further ones are ignored.
+            if (e.Status != GestureStatus.Running)
+            {
+                return;
+            }
             if (e.Scale >= 1)
             {
                 if (NavContentElements.ContentTextFontSize < 30)

@@ -61,9 +61,12 @@ namespace SytaNor.Views
 
         private void PinchGestureRecognizer_PinchUpdated(object sender, PinchGestureUpdatedEventArgs e)
         {
-
-            // Each PinchUpdated event changes the size by one point, whatever the scale value, so
-            // a longer pinch grows the text further.
+            // Only Running updates count: Started and Completed carry a scale of 1, which would
+            // count as a zoom in. Each Running update changes the size by one point.
+            if (e.Status != GestureStatus.Running)
+            {
+                return;
+            }
             if (e.Scale >= 1)
             {
                 // The shared size stays within 14 to 30. The three labels only move while it is
