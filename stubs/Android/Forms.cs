@@ -5,8 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Runtime.Serialization;
-using System.Security.Cryptography;
-using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using Android.App;
@@ -72,35 +70,19 @@ namespace Xamarin.Forms
             return AppDomain.CurrentDomain.GetAssemblies();
         }
 
-        public string GetHash(string input)
-        {
-            return GetMD5Hash(input);
-        }
-
-        public string GetMD5Hash(string input)
-        {
-            return Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(input))).ToLowerInvariant();
-        }
-
-        public void StartTimer(TimeSpan interval, Func<bool> callback)
-        {
-            Timer timer = null;
-            timer = new Timer(_ => Phone.Looper.Post(() =>
-            {
-                if (!callback())
-                {
-                    timer.Dispose();
-                }
-            }), null, interval, interval);
-        }
-
         public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint)
         {
             return new SizeRequest(Size.Zero);
         }
 
-        // The text screen draws no animations, loads nothing from the network and opens no URIs
-        // through Forms; the app asks for none of these.
+        // The text screen draws no animations, loads and caches nothing from the network, runs no
+        // Forms timers and opens no URIs through Forms; the app asks for none of these.
+        public string GetHash(string input) => throw new NotSupportedException();
+
+        public string GetMD5Hash(string input) => throw new NotSupportedException();
+
+        public void StartTimer(TimeSpan interval, Func<bool> callback) => throw new NotSupportedException();
+
         public Ticker CreateTicker() => throw new NotSupportedException();
 
         public Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) => throw new NotSupportedException();

@@ -53,8 +53,6 @@ namespace Phone
             bool dark = Settings.DarkMode;
             bool darkBackground = theme.Contains("DayNight") ? dark : !theme.Contains("Light");
             text.AppendLine($"[{(dark ? "dark" : "light")} mode, {(darkBackground ? "dark" : "light")} page background]");
-            shown = new List<Shown>();
-            pinchTarget = null;
             if (application == null)
             {
                 foreach (var view in activity?.Views ?? new List<Android.Views.View>())
@@ -64,15 +62,16 @@ namespace Phone
             }
             else
             {
+                var menu = new List<Shown>();
                 Page page = application.MainPage;
                 if (page is MasterDetailPage flyout)
                 {
                     flyout.IsPlatformEnabled = true;
                     if (flyout.IsPresented)
                     {
+                        Walk(flyout.Master, menu);
                         text.AppendLine("== Menü ==");
-                        Walk(flyout.Master, shown);
-                        pinchTarget = null;
+                        menu.ForEach(s => text.AppendLine(s.Line));
                     }
                     page = flyout.Detail;
                 }
@@ -82,12 +81,12 @@ namespace Phone
                     page = navigation.CurrentPage;
                 }
                 Appear(page);
-                shown.ForEach(s => text.AppendLine(s.Line));
-                text.AppendLine($"== {page.Title} ==");
                 var detail = new List<Shown>();
+                pinchTarget = null;
                 Walk(page, detail);
+                text.AppendLine($"== {page.Title} ==");
                 detail.ForEach(s => text.AppendLine(s.Line));
-                shown.AddRange(detail);
+                shown = menu.Concat(detail).ToList();
                 if (alerts.Count > 0)
                 {
                     var alert = alerts[alerts.Count - 1];
@@ -110,10 +109,11 @@ namespace Phone
             switch (words[0])
             {
                 case "menu":
-                    done = application?.MainPage is MasterDetailPage flyout && alerts.Count == 0;
+                    var flyout = application?.MainPage as MasterDetailPage;
+                    done = flyout != null && alerts.Count == 0;
                     if (done)
                     {
-                        ((MasterDetailPage)application.MainPage).IsPresented = true;
+                        flyout.IsPresented = true;
                     }
                     break;
                 case "tap":
@@ -242,14 +242,14 @@ namespace Phone
                     string name = AutomationProperties.GetName(imageButton);
                     found.Add(new Shown
                     {
-                        Line = $"ImageButton \"{help ?? name}\" {ImageText(imageButton.Source)}".TrimEnd(),
+                        Line = ImageLine("ImageButton", help ?? name, imageButton.Source),
                         Names = new[] { help, name },
                         Tap = ((IButtonController)imageButton).SendClicked
                     });
                     return;
                 case Image image:
                     string description = AutomationProperties.GetHelpText(image) ?? AutomationProperties.GetName(image);
-                    found.Add(new Shown { Line = $"Image {(description == null ? "" : $"\"{description}\" ")}{ImageText(image.Source)}".TrimEnd() });
+                    found.Add(new Shown { Line = ImageLine("Image", description, image.Source) });
                     return;
                 case ListView list:
                     if (list.Header is Element header)
@@ -278,9 +278,14 @@ namespace Phone
         }
 
         /// <summary>
-        /// A file image by its drawable name, an embedded one by nothing; either is missing when
-        /// it cannot be loaded.
+        /// The kind, the description, and a file image by its drawable name, an embedded one by
+        /// nothing; either is missing when it cannot be loaded.
         /// </summary>
+        static string ImageLine(string kind, string description, ImageSource source)
+        {
+            return $"{kind}{(description == null ? "" : $" \"{description}\"")} {ImageText(source)}".TrimEnd();
+        }
+
         static string ImageText(ImageSource source)
         {
             switch (source)

@@ -1,4 +1,4 @@
-// Android's part of the start, on the stand-in phone: it launches the activity marked MainLauncher,
+// Stand-in for Android's part of the start, on the stand-in phone: it launches the activity marked MainLauncher,
 // runs the main thread until the Forms app shows, then hands each typed line to the screen until
 // "quit" or the end of input.
 using System;
