@@ -22,9 +22,11 @@ namespace SytaNor.Droid
             base.OnCreate(savedInstanceState);
             SetContentView(Resource.Layout.activity_splash);
             gifSplashView = FindViewById<GifImageView>(Resource.Id.splashGif);
-            // The stream is not disposed here.
-            Stream GifInputStream = this.Assets.Open("bbw_start.gif");
-            byte[] GifData = ConvertFileToByteArray(GifInputStream);
+            byte[] GifData;
+            using (Stream GifInputStream = this.Assets.Open("bbw_start.gif"))
+            {
+                GifData = ConvertFileToByteArray(GifInputStream);
+            }
             gifSplashView.SetBytes(GifData);
             gifSplashView.StartAnimation();
 

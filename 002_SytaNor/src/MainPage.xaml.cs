@@ -62,7 +62,7 @@ namespace SytaNor
                 // A page passed in by the caller takes priority over itemId and itemPage.
                 Detail = new NavigationPage(page);
             }
-            else if (itemId >= 0 && itemPage >= 0)
+            else if (itemId >= 10 && itemId < 10 + categoryAmount && itemPage >= 0)
             {
                 //set toggle true if needed
                 if (!toggledCategoryItem[itemId - 10])
@@ -93,8 +93,8 @@ namespace SytaNor
                         break;
                     }
                 }
-                //Load Content page after open item from link -> app start
-                Detail = new NavigationPage(new ItemContentPage(_navItems[id], itemIdCount));
+                //Load Content page after open item from link -> app start, or the start page if the category has no such page
+                Detail = new NavigationPage(id < _navItems.Count ? new ItemContentPage(_navItems[id], itemIdCount) : (Page)new WelcomePage());
             }
             else
             {
@@ -165,7 +165,11 @@ namespace SytaNor
             if (toggledCategoryItem[categoryId])
             {
                 //load all the items in p sub-item list view
-                var doc = XDocument.Load(typeof(MainPage).GetTypeInfo().Assembly.GetManifestResourceStream("SytaNor.Content." + categoryName + ".xml"));
+                XDocument doc;
+                using (var stream = typeof(MainPage).GetTypeInfo().Assembly.GetManifestResourceStream("SytaNor.Content." + categoryName + ".xml"))
+                {
+                    doc = XDocument.Load(stream);
+                }
                 // The resource is "SytaNor.Content.<categoryName>.xml", and its root element
                 // must be named after the category. If the root has another name, no items are
                 // added.

@@ -86,6 +86,7 @@ namespace SytaNor.Views
             // previous site's name.
             Change_Route();
             Check_Button();
+            CheckHighlightedButtonBackground(pickerLocation.SelectedIndex);
         }
 
         /// <summary>
