@@ -62,14 +62,14 @@ namespace SytaNor
                 // A page passed in by the caller takes priority over itemId and itemPage.
                 Detail = new NavigationPage(page);
             }
-            else if (itemId >= 10 && itemId < 10 + categoryAmount && itemPage >= 0)
+            else if (itemId >= NavContentElements.categoryItemOffset && itemId < NavContentElements.categoryItemOffset + categoryAmount && itemPage >= 0)
             {
                 //set toggle true if needed
-                if (!toggledCategoryItem[itemId - 10])
+                if (!toggledCategoryItem[itemId - NavContentElements.categoryItemOffset])
                 {
                     // The category must be open, or its items are not in _navItems and the search
                     // below cannot find them.
-                    ToggleCategoryItems(itemId - 10);
+                    ToggleCategoryItems(itemId - NavContentElements.categoryItemOffset);
                 }
 
                 // id is declared outside the loop so that after the break it still holds the index
@@ -110,7 +110,7 @@ namespace SytaNor
             Init_CategoryItems();
             Load_Top_Items();
             //loading the first category because it's already loaded as an open list in the beginning
-            Load_Category_Items_Of(0, 0, 10, categoryXmlNames[0], true);
+            Load_Category_Items_Of(0, 0, NavContentElements.categoryItemOffset, categoryXmlNames[0], true);
             Load_Bottom_Items();
         }
 
@@ -119,7 +119,7 @@ namespace SytaNor
         {
             _navItems.Add(new NavItem
             {
-                Id = 20,
+                Id = (int)NavContentElements.NavigationItems.StartPage,
                 Title = "Home",
                 ImageNavUrl = "nav_home.png"
             });
@@ -198,7 +198,7 @@ namespace SytaNor
                     // The elements Content1 to Content4 fill slots 0 to 3 of the item's SubTitle,
                     // ImageUrl, Image, ImageDescription and Content. Missing elements leave their
                     // slot untouched.
-                    for (int i = 0; i < 4; i++)
+                    for (int i = 0; i < NavContentElements.Amount; i++)
                     {
                         if (item.Element("Content" + (i + 1)) != null)
                         {
@@ -237,21 +237,21 @@ namespace SytaNor
         {
             _navItems.Add(new NavItem
             {
-                Id = 21,
+                Id = (int)NavContentElements.NavigationItems.NavigationLocation,
                 Title = "Ihr Weg zu uns!",
                 ImageNavUrl = "nav_geolocation.png"
             });
 
             _navItems.Add(new NavItem
             {
-                Id = 23,
+                Id = (int)NavContentElements.NavigationItems.Team,
                 Title = "Das Projektteam",
                 ImageNavUrl = "nav_team.png"
             });
 
             _navItems.Add(new NavItem
             {
-                Id = 24,
+                Id = (int)NavContentElements.NavigationItems.PrivacyPolicy,
                 Title = "Datenschutz",
                 ImageNavUrl = "nav_privacypolicy.png"
             });
@@ -268,7 +268,9 @@ namespace SytaNor
             var item = e.SelectedItem as NavItem;
 
             //Show categorized pages
-            if (item.Id == 10 || item.Id == 11 || item.Id == 12)
+            if (item.Id == (int)NavContentElements.NavigationItems.ApprenticeShip ||
+                item.Id == (int)NavContentElements.NavigationItems.Project ||
+                item.Id == (int)NavContentElements.NavigationItems.Service)
             {
                 //getting readings amount
                 int itemIdCount = 0;
@@ -284,21 +286,21 @@ namespace SytaNor
 
             switch (item.Id)
             {
-                case 20:
+                case (int)NavContentElements.NavigationItems.StartPage:
                     //Startseite
                     Detail = new NavigationPage(new WelcomePage());
                     break;
 
-                case 21:
+                case (int)NavContentElements.NavigationItems.NavigationLocation:
                     //Geo-Location-RALRINOR
                     Detail = new NavigationPage(new MapRoutePage(item));
                     break;
 
-                case 23:
+                case (int)NavContentElements.NavigationItems.Team:
                     //Team
                     Detail = new NavigationPage(new TeamPage(item));
                     break;
-                case 24:
+                case (int)NavContentElements.NavigationItems.PrivacyPolicy:
                     //Privacy Policy
                     Detail = new NavigationPage(new PrivacyPolicyPage(item));
                     break;
@@ -308,7 +310,7 @@ namespace SytaNor
 
             // Category headers (Ids 0 to 2) keep the flyout open so the user sees the list expand
             // or collapse. Every other entry closes it.
-            if (item.Id >= 3)
+            if (item.Id >= categoryAmount)
             {
                 //close flyout menu after selection
                 IsPresented = false;
@@ -377,7 +379,7 @@ namespace SytaNor
                     }
 
                     //Update the list of NavItem's again (with the additional sub lists)
-                    Load_Category_Items_Of(selectedId, selectedId, selectedId + 10, categoryXmlNames[selectedId]);
+                    Load_Category_Items_Of(selectedId, selectedId, selectedId + NavContentElements.categoryItemOffset, categoryXmlNames[selectedId]);
                     //Updating First and Last Items again
                     Load_Bottom_Items();
                 }
@@ -389,7 +391,7 @@ namespace SytaNor
                     // Only the category's items (Id + 10) are removed. Its header keeps Id
                     // selectedId and stays, and the later categories and bottom items keep their
                     // positions.
-                    RemoveNavItems(selectedId + 10);
+                    RemoveNavItems(selectedId + NavContentElements.categoryItemOffset);
                 }
                 //switch arrow picture up or down according to open or close
                 SetNavItemCategoryPicture(selectedId, toggledCategoryItem[selectedId]);

@@ -38,7 +38,7 @@ namespace SytaNor.Views {
 		protected override void OnDisappearing() {
 			// Pinch steps change the shared counter and these labels together. A new page starts
 			// its labels at their style size, so the counter goes back to 16 to match it.
-			SytaNor.Models.NavContentElements.ContentTextFontSize = 16;
+			SytaNor.Models.NavContentElements.ContentTextFontSize = SytaNor.Models.NavContentElements.ContentTextFontSizeDefault;
 		}
 		
 		/// <summary>

@@ -20,7 +20,7 @@ namespace SytaNor.Views
 		/// loop pass over four passes; slot 8 is kept for the intro.
 		/// </summary>
 		Label[] label = new Label[9];
-		Image[] image = new Image[4];
+		Image[] image = new Image[NavContentElements.Amount];
 		int labelAddedCounter;
 
 		public ItemContentPage(NavItem content, int maxPage)
@@ -55,7 +55,7 @@ namespace SytaNor.Views
 			BindingContext = content;
 
 			// Toolbar visibility for contact page, only in menu Menu Allgemein Info
-			if (content.Id == 12) {
+			if (content.Id == (int)NavContentElements.NavigationItems.Service) {
 				buttonContact.IsVisible = true;
 			}
 		}
@@ -66,7 +66,7 @@ namespace SytaNor.Views
 		{
 			// The size is shared through NavContentElements, so it is set back to 16 here or the
 			// next page would begin from the zoomed value.
-			NavContentElements.ContentTextFontSize = 16;
+			NavContentElements.ContentTextFontSize = NavContentElements.ContentTextFontSizeDefault;
 		}
 		/// <summary>
 		/// Fill items
@@ -83,7 +83,7 @@ namespace SytaNor.Views
 				};
 				contentLayout.Children.Add(label[8]);
 			}
-			for (int i = 0; i < 4; i++)
+			for (int i = 0; i < NavContentElements.Amount; i++)
 			{
 				// An image, a subtitle and a text are added for each index, so the four sections
 				// appear in order and any blank part is left out.

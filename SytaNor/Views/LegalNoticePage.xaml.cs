@@ -16,7 +16,7 @@ namespace SytaNor.Views
         {
             // Only the shared counter is reset here; the labels keep their enlarged sizes on this
             // page instance.
-            NavContentElements.ContentTextFontSize = 16;
+            NavContentElements.ContentTextFontSize = NavContentElements.ContentTextFontSizeDefault;
         }
 
         /// <summary>

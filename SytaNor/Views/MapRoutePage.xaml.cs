@@ -45,7 +45,7 @@ namespace SytaNor.Views
         {
             // The content font size is shared across pages. Leaving this page resets it to 16, so
             // pinch zoom here does not carry over.
-            NavContentElements.ContentTextFontSize = 16;
+            NavContentElements.ContentTextFontSize = NavContentElements.ContentTextFontSizeDefault;
         }
 
         /// <summary>

@@ -19,7 +19,7 @@ namespace SytaNor.Views {
         /// limits stay correct only while the labels and the counter move together.
         /// </summary>
         protected override void OnDisappearing() {
-            SytaNor.Models.NavContentElements.ContentTextFontSize = 16;
+            SytaNor.Models.NavContentElements.ContentTextFontSize = SytaNor.Models.NavContentElements.ContentTextFontSizeDefault;
         }
         
         private void PinchGestureRecognizer_PinchUpdated(object sender, global::Xamarin.Forms.PinchGestureUpdatedEventArgs e) {

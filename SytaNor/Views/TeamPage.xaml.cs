@@ -30,7 +30,7 @@ namespace SytaNor.Views
         /// </summary>
         protected override void OnDisappearing()
         {
-            NavContentElements.ContentTextFontSize = 16;
+            NavContentElements.ContentTextFontSize = NavContentElements.ContentTextFontSizeDefault;
         }
 
         

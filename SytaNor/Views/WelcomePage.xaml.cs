@@ -23,7 +23,7 @@ namespace SytaNor.Views
         protected override void OnDisappearing()
         {
             // Size 16 is the value restored when the page is left.
-            NavContentElements.ContentTextFontSize = 16;
+            NavContentElements.ContentTextFontSize = NavContentElements.ContentTextFontSizeDefault;
         }
 
         private void CheckAccordionString()
