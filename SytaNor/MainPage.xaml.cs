@@ -16,8 +16,6 @@ namespace SytaNor
         #region variables
         //nav item list
         ObservableCollection<NavItem> _navItems = new ObservableCollection<NavItem>();
-        //check how many items exist in navigation
-        private int navItemsAmount;
         private string categoryClosed = "drop_down_closed.png";
         private string categoryOpened = "drop_down_opened.png";
         //categories
@@ -413,8 +411,7 @@ namespace SytaNor
             }
             // Only the first entry with this Id is changed. Headers have unique Ids from 0 to 2,
             // so this is the category header.
-            navItemsAmount = _navItems.Count;
-            for (int i = 0; i < navItemsAmount; i++)
+            for (int i = 0; i < _navItems.Count; i++)
             {
                 if (_navItems[i].Id == itemIndex)
                 {

@@ -42,15 +42,15 @@ namespace SytaNor.Views
 			// page disables both; middle pages keep both buttons.
 			if (content.Page == 1 && content.Page < maxPage) 
 			{
-				Button_PreviousNext_Disable((int)Disable.Previous);
+				Button_PreviousNext_Disable(Disable.Previous);
 			} 
 			else if (content.Page == maxPage && maxPage > 1) 
 			{
-				Button_PreviousNext_Disable((int)Disable.Next);
+				Button_PreviousNext_Disable(Disable.Next);
 			}
 			else if(content.Page == maxPage && maxPage == 1) 
 			{
-				Button_PreviousNext_Disable((int)Disable.Both);
+				Button_PreviousNext_Disable(Disable.Both);
 			}
 			BindingContext = content;
 
@@ -145,13 +145,13 @@ namespace SytaNor.Views
 		/// Disable Button 'Previous' and 'Next' on first and last site
 		/// </summary>
 		/// <param name="mode"></param>
-		void Button_PreviousNext_Disable(int mode)
+		void Button_PreviousNext_Disable(Disable mode)
 		{
 			// Both mode passes the two checks in the first round; Previous and Next break after
 			// their own button, so the second round only repeats settings already made.
 			for (int i = 0; i < 2; i++)
 			{
-				if (mode == (int) Disable.Previous || mode == (int) Disable.Both) // Previous button
+				if (mode == Disable.Previous || mode == Disable.Both) // Previous button
 				{
 					btnPrevious.IsEnabled = false;
 					btnPrevious.BackgroundColor = Color.Transparent;
@@ -159,15 +159,15 @@ namespace SytaNor.Views
 					// Clearing text and colours as well as disabling keeps the button's space in
 					// the row, so the title stays centred between the two sides.
 					btnPrevious.Text = "";
-					if (mode == (int) Disable.Previous) break;
+					if (mode == Disable.Previous) break;
 				}
-				if (mode == (int) Disable.Next || mode == (int) Disable.Both) // Next button
+				if (mode == Disable.Next || mode == Disable.Both) // Next button
 				{
 					btnNext.IsEnabled = false;
 					btnNext.BackgroundColor = Color.Transparent;
 					btnNext.TextColor = Color.Transparent;
 					btnNext.Text = "";
-					if (mode == (int) Disable.Next) break;
+					if (mode == Disable.Next) break;
 				}
 			}
 		}
