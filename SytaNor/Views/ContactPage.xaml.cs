@@ -6,16 +6,16 @@ namespace SytaNor.Views {
 	using Xamarin.Forms.Xaml;
 	
 	
-	[global::Xamarin.Forms.Xaml.XamlCompilationAttribute(global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
-	public partial class ContactPage : global::Xamarin.Forms.ContentPage {
+	[XamlCompilation(XamlCompilationOptions.Compile)]
+	public partial class ContactPage : ContentPage {
 		
-		private global::Xamarin.Essentials.Location location;
+		private Xamarin.Essentials.Location location;
 		
-		private global::Xamarin.Essentials.MapLaunchOptions options;
+		private Xamarin.Essentials.MapLaunchOptions options;
 		
 		private bool websiteSelected;
 		
-		private global::SytaNor.Models.EN msg = new global::SytaNor.Models.DE();
+		private SytaNor.Models.EN msg = new SytaNor.Models.DE();
 		
 		private string locationName = "Beispiel Ausbildungszentrum - Beispielweg 12";
 		
@@ -28,8 +28,7 @@ namespace SytaNor.Views {
 				AutomationProperties.SetHelpText(navIconCarPT, "Navigation mit Auto");
 			}
 			else {
-				if (((Xamarin.Forms.Device.RuntimePlatform.Equals("iOS")) 
-							|| Xamarin.Forms.Device.RuntimePlatform.Equals("UWP"))) {
+				if (Xamarin.Forms.Device.RuntimePlatform.Equals("iOS") || Xamarin.Forms.Device.RuntimePlatform.Equals("UWP")) {
 					AutomationProperties.SetHelpText(navIconCarPT, "Navigation mit den öffentlichen Verkehrsmittel von IPhone");
 				}
 			}
@@ -45,31 +44,30 @@ namespace SytaNor.Views {
 		/// Only Running updates count. Started, Completed and Canceled leave the sizes as they are.
 		/// </summary>
 		private void PinchGestureRecognizer_PinchUpdated(object sender, Xamarin.Forms.PinchGestureUpdatedEventArgs e) {
-			if ((e.Status == Xamarin.Forms.GestureStatus.Running)) {
-				if ((e.Scale >= 1)) {
+			if (e.Status == Xamarin.Forms.GestureStatus.Running) {
+				if (e.Scale >= 1) {
 					// Each Running update moves the size by exactly one step, however large the
 					// scale is. The counter stays between 14 and 30, so growing from 16 stops
 					// after 14 updates.
-					if ((SytaNor.Models.NavContentElements.ContentTextFontSize < 30)) {
-						SytaNor.Models.NavContentElements.ContentTextFontSize = (SytaNor.Models.NavContentElements.ContentTextFontSize + 1);
-						this.infoTextLabel.FontSize = (this.infoTextLabel.FontSize + 1);
-						this.address.FontSize = (this.address.FontSize + 1);
-						this.telNumberLabel.FontSize = (this.telNumberLabel.FontSize + 1);
-						this.visitLabel.FontSize = (this.visitLabel.FontSize + 1);
-						this.btnWarschauer.FontSize = (this.btnWarschauer.FontSize + 1);
+					if (SytaNor.Models.NavContentElements.ContentTextFontSize < 30) {
+						SytaNor.Models.NavContentElements.ContentTextFontSize = SytaNor.Models.NavContentElements.ContentTextFontSize + 1;
+						this.infoTextLabel.FontSize = this.infoTextLabel.FontSize + 1;
+						this.address.FontSize = this.address.FontSize + 1;
+						this.telNumberLabel.FontSize = this.telNumberLabel.FontSize + 1;
+						this.visitLabel.FontSize = this.visitLabel.FontSize + 1;
+						this.btnWarschauer.FontSize = this.btnWarschauer.FontSize + 1;
 					}
 				}
 				else {
 					// Shrinking stops at 14, and the labels stop at the same time, so they stay in
 					// step with the counter.
-					if (((e.Scale < 1) 
-								&& (SytaNor.Models.NavContentElements.ContentTextFontSize > 14))) {
-						SytaNor.Models.NavContentElements.ContentTextFontSize = (SytaNor.Models.NavContentElements.ContentTextFontSize - 1);
-						this.infoTextLabel.FontSize = (this.infoTextLabel.FontSize - 1);
-						this.address.FontSize = (this.address.FontSize - 1);
-						this.telNumberLabel.FontSize = (this.telNumberLabel.FontSize - 1);
-						this.visitLabel.FontSize = (this.visitLabel.FontSize - 1);
-						this.btnWarschauer.FontSize = (this.btnWarschauer.FontSize - 1);
+					if (e.Scale < 1 && SytaNor.Models.NavContentElements.ContentTextFontSize > 14) {
+						SytaNor.Models.NavContentElements.ContentTextFontSize = SytaNor.Models.NavContentElements.ContentTextFontSize - 1;
+						this.infoTextLabel.FontSize = this.infoTextLabel.FontSize - 1;
+						this.address.FontSize = this.address.FontSize - 1;
+						this.telNumberLabel.FontSize = this.telNumberLabel.FontSize - 1;
+						this.visitLabel.FontSize = this.visitLabel.FontSize - 1;
+						this.btnWarschauer.FontSize = this.btnWarschauer.FontSize - 1;
 					}
 				}
 			}
@@ -212,8 +210,7 @@ namespace SytaNor.Views {
 						};
 					}
 					else {
-						if (((Xamarin.Forms.Device.RuntimePlatform.Equals("iOS")) 
-									|| Xamarin.Forms.Device.RuntimePlatform.Equals("UWP"))) {
+						if (Xamarin.Forms.Device.RuntimePlatform.Equals("iOS") || Xamarin.Forms.Device.RuntimePlatform.Equals("UWP")) {
 							options = new Xamarin.Essentials.MapLaunchOptions
 							{
 								Name = locationName,
